@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public enum MouseAxis 
+{
+	X,
+	Y
+}
+public enum ObjectType
+{
+    GAMEOBJECT,
+    PARTICLE
+}

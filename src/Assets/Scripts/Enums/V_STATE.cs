@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public enum V_STATE
+{
+	SOLID,
+	LIQUID
+}
