@@ -40,6 +40,7 @@ public class RealtimeCubemap : MonoBehaviour {
 
     // Draw cubemap in 6 steps
     void PrepareMap() {
+        if (!updateRealtime) return;
         for (int i = 0; i < 6; ++i) {
             UpdateCameraPosition();
             int faceMask = 1 << i;
