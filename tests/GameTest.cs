@@ -9,16 +9,54 @@ public abstract class GameTest
 {
 	protected GameTest () { Engine.Reset (); }
 
-	// Loads a level of the build list (the title, level 1, then bare levels): its scene is built, not started
+	// Loads a level of the build list (the title, level 1, then levels holding only a Transition):
+	// its scene is built, not started
 	protected static void Load (int level, int levelCount = 3)
 	{
+		Engine.levels.Clear ();
 		Engine.levels.Add (("Title", Scenes.Title));
 		Engine.levels.Add (("Stage_01", Scenes.Level1));
 		while (Engine.levels.Count < levelCount)
-			Engine.levels.Add (("Stage_0" + Engine.levels.Count, null));
+			Engine.levels.Add (("Stage_0" + Engine.levels.Count, () => Scenes.Add<GUITexture> ("Transition", "Transition").gameObject.AddComponent<Transition> ()));
 		Application.LoadLevel (level);
 		Engine.Frame ();
 	}
 
 	protected static T Find<T> (string tag) where T : Component { return GameObject.FindGameObjectWithTag (tag).GetComponent<T> (); }
+
+	// A copy of level 1's solid (0) or liquid (1) viscosium prefab
+	protected static GameObject Spawn (int prefab, Vector3 position)
+	{
+		return (GameObject)Object.Instantiate (Find<PlayerDebugger> ("Player").spawnableObjects[prefab], position, Quaternion.identity);
+	}
+
+	protected static EnergySurface Surface (State state)
+	{
+		EnergySurface es = Scenes.Add<Renderer> ("Energy Surface", "e_surface").gameObject.AddComponent<EnergySurface> ();
+		es.renderer.materials = new[] { new Material (), new Material () };
+		es.gameObject.AddComponent<Animation> ();
+		es.gameObject.AddComponent<Collider> ();
+		es.state = state;
+		return es;
+	}
+
+	// A crane in its drop tube, high over level 1's floor
+	protected static Crane Crane ()
+	{
+		GameObject tube = Scenes.Make ("Drop Tube");
+		tube.AddComponent<Animator> ();
+		tube.transform.position = new Vector3 (5, 10, -5);
+		Crane crane = Scenes.Add<Animator> ("Crane", "Crane", tube.transform).gameObject.AddComponent<Crane> ();
+		crane.gameObject.AddComponent<AudioSource> ();
+		crane.mount = crane.transform;
+		crane.head = Scenes.Make ("Head", "Untagged", crane.transform).transform;
+		crane.spawn = Scenes.Make ("Spawn", "Untagged", crane.head).transform;
+		crane.spring = crane.gameObject.AddComponent<SpringJoint> ();
+		crane.spring.connectedBody = crane.head.gameObject.AddComponent<Rigidbody> ();
+		crane.SolidViscosium = Find<PlayerDebugger> ("Player").spawnableObjects[0];
+		crane.sounds = new[] { new AudioClip (), new AudioClip () };
+		crane.ignoreLayers = ~0;
+		crane.activateOnAwake = false;
+		return crane;
+	}
 }
