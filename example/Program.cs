@@ -161,7 +161,7 @@ public static class Scenes
 		l.gameObject.AddComponent<AudioSource> ();
 		l.clothLOD = new[] { new Mesh (), new Mesh () };
 		l.goopSounds = new[] { new AudioClip () };
-		Add<SphereCollider> ("Detect", "r_Detect", l.transform);
+		Add<SphereCollider> ("Detect", "r_Detect", l.transform).gameObject.AddComponent<Rigidbody> ();
 		l.grabCollider = Add<SphereCollider> ("Grab", "Untagged", l.transform);
 		l.collisionMatrix = new[] { Add<SphereCollider> ("Outer", "OUTTER_LIQUID_COL", l.transform), Add<SphereCollider> ("Inner", "INNER_LIQUID_COL", l.transform) };
 		l.collisionMatrix[0].gameObject.AddComponent<LiquidCollision> ().location = Location.OUTER;
