@@ -134,7 +134,7 @@ public static class Scenes
 		player.AddComponent<PlayerDebugger> ().spawnableObjects = new[] { solid, liquid };
 		GameObject inView = Solid (liquid);
 		inView.SetActive (true);
-		inView.transform.position = new Vector3 (0, 0.3f, 4);
+		inView.transform.position = new Vector3 (0, 0, 4);
 	}
 
 	public static GameObject Solid (GameObject liquid)
@@ -144,6 +144,9 @@ public static class Scenes
 		s.gameObject.AddComponent<Collider> ();
 		s.gameObject.AddComponent<Renderer> ();
 		s.gameObject.AddComponent<AudioSource> ();
+		s.transform.localScale = new Vector3 (2, 2, 2);
+		s.originalColor = Color.white;
+		s.smashSound = new AudioClip ();
 		s.dustParticles = new[] { Add<ParticleSystem> ("Dust", "Untagged", s.transform).gameObject, Add<ParticleSystem> ("Dust Trail", "Untagged", s.transform).gameObject };
 		s.poofParticles = Prefab ("Poof");
 		s.crushModel = Prefab ("Crushed Viscosium");

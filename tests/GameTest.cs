@@ -45,7 +45,6 @@ public abstract class GameTest
 	{
 		GameObject tube = Scenes.Make ("Drop Tube");
 		tube.AddComponent<Animator> ();
-		tube.transform.position = new Vector3 (5, 10, -5);
 		Crane crane = Scenes.Add<Animator> ("Crane", "Crane", tube.transform).gameObject.AddComponent<Crane> ();
 		crane.gameObject.AddComponent<AudioSource> ();
 		crane.mount = crane.transform;
@@ -57,6 +56,7 @@ public abstract class GameTest
 		crane.sounds = new[] { new AudioClip (), new AudioClip () };
 		crane.ignoreLayers = ~0;
 		crane.activateOnAwake = false;
+		tube.transform.position = new Vector3 (5, 10, -5);
 		return crane;
 	}
 }

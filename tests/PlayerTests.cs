@@ -66,7 +66,7 @@ public class PlayerTests : GameTest
 		Assert.Null (GameObject.FindGameObjectWithTag ("v_solid"));
 		Engine.Hold (KeyCode.Mouse1, true);
 		Engine.Frame ();
-		Assert.Equal (new Vector3 (0, 0, -15), liquid.externalAcceleration);
+		Assert.Equal (new Vector3 (0, 6, -15), liquid.externalAcceleration);
 		Engine.Hold (KeyCode.Mouse1, false);
 		Engine.Frame ();
 		Assert.Equal (Vector3.zero, liquid.externalAcceleration);
