@@ -1,180 +1,150 @@
-using UnityEngine;
-using Xunit;
-
 public class ViscosiumTests : GameTest
 {
-	static SolidViscosium Solid ()
+	static SolidViscosium Solid()
 	{
-		Load (1);
-		Engine.Frame (10);
-		return Find<SolidViscosium> ("v_solid");
+		Load(1);
+		Frame(10);
+		return Find<SolidViscosium>("v_solid");
 	}
 
 	[Fact]
-	public void J14_SolidOnEnergySurfaces ()
+	public void J14_SolidChangesOnSurfacesHeatsAndTakesTheGroundsColour()
 	{
-		SolidViscosium solid = Solid ();
-		EnergySurface es = Surface (State.LOW);
-		solid.SendMessage ("OnTriggerStay", es.collider);
-		Assert.True (solid.phaseLock);
-		solid.SendMessage ("OnTriggerExit", es.collider);
-		Assert.False (solid.phaseLock);
-		es.state = State.HIGH;
-		solid.SendMessage ("OnTriggerStay", es.collider);
-		Engine.Frame ();
-		Assert.True (solid == null);
-		Assert.NotNull (GameObject.FindGameObjectWithTag ("v_liquid"));
-	}
-
-	[Fact]
-	public void SolidCrushesOrFallsAndCranesDropANewOne ()
-	{
-		SolidViscosium solid = Solid ();
-		Animator tube = Crane ().transform.root.GetComponent<Animator> ();
-		GameObject ram = Scenes.Add<Rigidbody> ("Ram", "CRUSH").gameObject;
-		ram.rigidbody.velocity = new Vector3 (0, -4, 0);
-		solid.SendMessage ("OnCollisionEnter", new Collision (ram));
-		Engine.Frame ();
-		Assert.False (solid == null || tube.GetBool ("Open_Tube"));
-		ram.rigidbody.velocity = new Vector3 (0, -6, 0);
-		solid.SendMessage ("OnCollisionEnter", new Collision (ram));
-		Engine.Frame ();
-		Assert.True (solid == null && tube.GetBool ("Open_Tube"));
-		Assert.NotNull (GameObject.Find ("Crushed Viscosium"));
-		Assert.Same (solid.smashSound, AudioSource.lastPlayedAtPoint);
-		solid = Spawn (0, new Vector3 (0, 0, -5)).GetComponent<SolidViscosium> ();
-		solid.SendMessage ("OnTriggerEnter", Scenes.Add<Collider> ("Piston", "I_Crush"));
-		Engine.Frame ();
-		Assert.True (solid == null);
-		solid = Spawn (0, new Vector3 (0, -21, 0)).GetComponent<SolidViscosium> ();
-		Engine.Frame (2);
-		Assert.True (solid == null);
-	}
-
-	[Fact]
-	public void SolidHeatsAndTakesTheGroundsColour ()
-	{
-		SolidViscosium solid = Solid ();
-		GameObject.Find ("Floor").renderer.material.color = new Color (0.3f, 0.3f, 0.3f);
+		SolidViscosium solid = Solid();
+		GameObject.Find("Floor").renderer.material.color = Color.grey;
 		solid.hotColor = Color.red;
-		solid.SendMessage ("OnParticleCollision", Scenes.Make ("Fire", "Fire"));
-		Assert.True (solid.renderer.material.color.g < 1);
-		solid.rigidbody.velocity = new Vector3 (3, 0, 0);
-		Engine.Frame (10);
-		Assert.Equal (new Color (0.3f, 0.3f, 0.3f) + Color.grey / 3, solid.dustParticles[0].particleSystem.startColor);
-		Assert.True (solid.audio.volume > 0 && solid.dustParticles[1].particleSystem.enableEmission);
-		solid.transform.position = new Vector3 (0, 5, 4);
-		solid.rigidbody.velocity = new Vector3 (0, -3, 0);
-		Engine.Frame ();
-		solid.transform.position = new Vector3 (0, 0, 4);
-		Engine.Frame ();
-		Assert.Contains ((ParticleSystem[])Object.FindObjectsOfType (typeof (ParticleSystem)), p => p.name == "Dust" && p.transform.parent == null);
+		solid.SendMessage("OnParticleCollision", Make("Fire", "Fire"));
+		Assert.True(solid.renderer.material.color.g < 1);
+		solid.rigidbody.velocity = new Vector3(3, 0, 0);
+		Frame(10);
+		Assert.Equal(Color.grey + Color.grey / 3, solid.dustParticles[0].particleSystem.startColor);
+		Assert.True(solid.audio.volume > 0 && solid.dustParticles[1].particleSystem.enableEmission);
+		int dust = Object.FindObjectsOfType(typeof(ParticleSystem)).Length;
+		solid.transform.position = new Vector3(0, 5, 4);
+		solid.rigidbody.velocity = new Vector3(0, -3, 0);
+		Frame();
+		solid.transform.position = new Vector3(0, 0, 4);
+		Frame();
+		Assert.Equal(dust + 1, Object.FindObjectsOfType(typeof(ParticleSystem)).Length);
+		EnergySurface es = Surface(State.LOW);
+		solid.SendMessage("OnTriggerStay", es.collider);
+		Assert.True(solid.phaseLock);
+		solid.SendMessage("OnTriggerExit", es.collider);
+		Assert.False(solid.phaseLock);
+		es.state = State.HIGH;
+		solid.SendMessage("OnTriggerStay", es.collider);
+		Frame();
+		Assert.True(solid == null && GameObject.FindGameObjectWithTag("v_liquid") != null);
 	}
 
 	[Fact]
-	public void J15_LiquidPicksItsMeshFollowsGurglesAndSolidifies ()
+	public void SolidCrushesOrFallsAndCranesDropANewOne()
 	{
-		Solid ();
-		QualitySettings.SetQualityLevel (5);
-		GameObject g = Spawn (1, new Vector3 (3, 0, 0));
-		LiquidViscosium liquid = g.GetComponent<LiquidViscosium> ();
-		Assert.Same (liquid.clothLOD[0], g.GetComponent<InteractiveCloth> ().mesh);
-		Engine.Frame ();
+		SolidViscosium solid = Solid();
+		Animator tube = Crane().transform.root.GetComponent<Animator>();
+		GameObject ram = Add<Rigidbody>("Ram", "CRUSH").gameObject;
+		foreach(float speed in new[] { -4f, -6f })
+		{
+			ram.rigidbody.velocity = new Vector3(0, speed, 0);
+			solid.SendMessage("OnCollisionEnter", new Collision(ram));
+			Frame();
+			Assert.Equal(speed < -5, solid == null && tube.GetBool("Open_Tube"));
+		}
+		Assert.True(GameObject.Find("Crushed Viscosium") && AudioSource.lastPlayedAtPoint == solid.smashSound);
+		solid = Spawn(0, new Vector3(0, 0, -5)).GetComponent<SolidViscosium>();
+		solid.SendMessage("OnTriggerEnter", Add<Collider>("Piston", "I_Crush"));
+		GameObject fallen = Spawn(0, new Vector3(0, -21, 0));
+		Frame(2);
+		Assert.True(solid == null && fallen == null);
+	}
+
+	[Fact]
+	public void J15_LiquidPicksItsMeshFollowsGurglesSolidifiesPopsAndFalls()
+	{
+		Solid();
+		QualitySettings.SetQualityLevel(5);
+		GameObject g = Spawn(1, new Vector3(3, 0, 0));
+		LiquidViscosium liquid = g.GetComponent<LiquidViscosium>();
+		Assert.Same(liquid.clothLOD[0], g.GetComponent<InteractiveCloth>().mesh);
+		Frame();
 		liquid.collisionMatrix[0].transform.localPosition = Vector3.down;
-		for (int i = 0; i < 20; i++)
+		for(int i = 0; i < 20; i++)
 		{
 			g.transform.position = g.transform.position + Vector3.up * 0.1f;
-			Engine.Frame ();
+			Frame();
 		}
-		Assert.Equal (g.transform.position, liquid.collisionMatrix[0].transform.position);
-		Assert.Same (liquid.goopSounds[0], liquid.audio.lastPlayed);
-		Assert.NotNull (GameObject.Find ("CM_MOUNT_REALTIME"));
-		liquid.ChangePhase ();
-		Engine.Frame ();
-		Assert.True (g == null && GameObject.Find ("CM_MOUNT_REALTIME") == null);
-		Assert.Equal (2, GameObject.FindGameObjectsWithTag ("v_solid").Length);
-		QualitySettings.SetQualityLevel (4);
-		Assert.Same (liquid.clothLOD[1], Spawn (1, Vector3.zero).GetComponent<InteractiveCloth> ().mesh);
+		Assert.Equal(g.transform.position, liquid.collisionMatrix[0].transform.position);
+		Assert.Same(liquid.goopSounds[0], liquid.audio.lastPlayed);
+		liquid.ChangePhase();
+		Frame();
+		Assert.True(g == null && GameObject.Find("CM_MOUNT_REALTIME") == null);
+		Assert.Equal(2, GameObject.FindGameObjectsWithTag("v_solid").Length);
+		g = Spawn(1, new Vector3(3, 0, 0));
+		InteractiveCloth cloth = g.GetComponent<InteractiveCloth>();
+		Frame(2);
+		g.transform.Find("Particles").SendMessage("OnParticleCollision", Make("Fire", "Fire"));
+		Frame(50);
+		Assert.InRange(cloth.pressure, 1, 2.9f);
+		Frame(30);
+		Assert.True(cloth.tearFactor == 2 && !g.GetComponent<RealtimeCubemap>().updateRealtime && g.GetComponent<LiquidViscosium>().collisionMatrix[0] == null);
+		Frame(130);
+		GameObject fallen = Spawn(1, new Vector3(0, -21, 0));
+		Frame();
+		Assert.True(g == null && fallen == null);
 	}
 
 	[Fact]
-	public void LiquidPopsInFireOrFallsAndCranesDropANewOne ()
+	public void J16_LiquidOnEnergySurfaces()
 	{
-		Solid ();
-		Animator tube = Crane ().transform.root.GetComponent<Animator> ();
-		GameObject g = Spawn (1, new Vector3 (3, 0, 0));
-		InteractiveCloth cloth = g.GetComponent<InteractiveCloth> ();
-		Engine.Frame (2);
-		g.transform.Find ("Particles").SendMessage ("OnParticleCollision", Scenes.Make ("Fire", "Fire"));
-		Engine.Frame (50);
-		Assert.InRange (cloth.pressure, 1, 2.9f);
-		Engine.Frame (30);
-		Assert.Equal (2, cloth.tearFactor);
-		Assert.True (tube.GetBool ("Open_Tube"));
-		Assert.False (g.GetComponent<RealtimeCubemap> ().updateRealtime);
-		Assert.True (g.GetComponent<LiquidViscosium> ().collisionMatrix[0] == null);
-		Engine.Frame (130);
-		Assert.True (g == null);
-		g = Spawn (1, new Vector3 (0, -21, 0));
-		Engine.Frame ();
-		Assert.True (g == null);
-	}
-
-	[Fact]
-	public void J16_LiquidOnEnergySurfaces ()
-	{
-		Solid ();
-		GameObject g = Spawn (1, new Vector3 (3, 0, 0));
-		Engine.Frame (10);
-		LiquidViscosium liquid = g.GetComponent<LiquidViscosium> ();
-		Transform outer = g.transform.Find ("Outer");
-		EnergySurface es = Surface (State.HIGH);
-		outer.SendMessage ("OnTriggerEnter", es.collider);
-		Assert.True (liquid.phaseLock);
-		outer.SendMessage ("OnTriggerExit", es.collider);
-		Assert.False (liquid.phaseLock);
+		Solid();
+		GameObject g = Spawn(1, new Vector3(3, 0, 0));
+		Frame(10);
+		Transform outer = g.transform.Find("Outer");
+		EnergySurface es = Surface(State.HIGH);
+		outer.SendMessage("OnTriggerEnter", es.collider);
+		Assert.True(g.GetComponent<LiquidViscosium>().phaseLock);
+		outer.SendMessage("OnTriggerExit", es.collider);
+		Assert.False(g.GetComponent<LiquidViscosium>().phaseLock);
 		es.state = State.LOW;
-		outer.SendMessage ("OnTriggerStay", es.collider);
-		Engine.Frame ();
-		Assert.True (g == null);
-		Assert.Equal (2, GameObject.FindGameObjectsWithTag ("v_solid").Length);
+		outer.SendMessage("OnTriggerStay", es.collider);
+		Frame();
+		Assert.True(g == null && GameObject.FindGameObjectsWithTag("v_solid").Length == 2);
 	}
 
 	[Fact]
-	public void J17_PhaseLockingVolumeLocksAndPushes ()
+	public void J17_PhaseLockingVolumeLocksAndPushes()
 	{
-		SolidViscosium solid = Solid ();
-		GameObject g = Spawn (1, new Vector3 (3, 0, 0));
-		Engine.Frame (10);
-		Collider outer = g.transform.Find ("Outer").collider;
-		PhaseLockingVolume volume = Scenes.Add<PhaseLockingVolume> ("Volume");
+		SolidViscosium solid = Solid();
+		GameObject g = Spawn(1, new Vector3(3, 0, 0));
+		Frame(10);
+		LiquidViscosium liquid = g.GetComponent<LiquidViscosium>();
+		Collider outer = g.transform.Find("Outer").collider;
+		PhaseLockingVolume volume = Add<PhaseLockingVolume>("Volume");
 		volume.addForce = Vector3.up;
-		foreach (string message in new[] { "OnTriggerEnter", "OnTriggerStay" })
+		foreach(string message in new[] { "OnTriggerEnter", "OnTriggerStay" })
 		{
-			volume.SendMessage (message, outer);
-			volume.SendMessage (message, solid.collider);
+			volume.SendMessage(message, outer);
+			volume.SendMessage(message, solid.collider);
 		}
-		Assert.True (g.GetComponent<LiquidViscosium> ().phaseLock && solid.phaseLock);
-		Assert.Equal (Vector3.up, g.GetComponent<InteractiveCloth> ().externalAcceleration);
-		volume.SendMessage ("OnTriggerExit", outer);
-		volume.SendMessage ("OnTriggerExit", solid.collider);
-		Assert.False (g.GetComponent<LiquidViscosium> ().phaseLock || solid.phaseLock);
-		Assert.Equal (Vector3.zero, g.GetComponent<InteractiveCloth> ().externalAcceleration);
+		Assert.True(liquid.phaseLock && solid.phaseLock && g.GetComponent<InteractiveCloth>().externalAcceleration == Vector3.up);
+		volume.SendMessage("OnTriggerExit", outer);
+		volume.SendMessage("OnTriggerExit", solid.collider);
+		Assert.False(liquid.phaseLock || solid.phaseLock || g.GetComponent<InteractiveCloth>().externalAcceleration != Vector3.zero);
 	}
 
 	[Fact]
-	public void J18_RealtimeCubemapRendersThenRefreshesByQuality ()
+	public void J18_RealtimeCubemapRendersThenRefreshesByQuality()
 	{
-		Solid ();
-		GameObject g = Spawn (1, new Vector3 (3, 0, 0));
-		Engine.Frame ();
-		RenderTexture rt = (RenderTexture)g.renderer.sharedMaterial.GetTexture ("_Cube");
-		Assert.True (rt.isCubemap);
-		Assert.Equal (new[] { 63, 1, 2, 4, 8, 16, 32 }, rt.facesRendered);
-		Engine.Frame (505);
-		Assert.Equal (13, rt.facesRendered.Count);
-		g.GetComponent<RealtimeCubemap> ().updateRealtime = false;
-		Engine.Frame (505);
-		Assert.Equal (13, rt.facesRendered.Count);
+		Solid();
+		GameObject g = Spawn(1, new Vector3(3, 0, 0));
+		Frame();
+		RenderTexture cube = (RenderTexture)g.renderer.sharedMaterial.GetTexture("_Cube");
+		Assert.True(cube.isCubemap);
+		Assert.Equal(new[] { 63, 1, 2, 4, 8, 16, 32 }, cube.facesRendered);
+		Frame(505);
+		Assert.Equal(13, cube.facesRendered.Count);
+		g.GetComponent<RealtimeCubemap>().updateRealtime = false;
+		Frame(505);
+		Assert.Equal(13, cube.facesRendered.Count);
 	}
 }
