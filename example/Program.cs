@@ -115,7 +115,7 @@ public static class Scenes
 
 		GameObject player = Make ("Player", "Player");
 		player.AddComponent<SphereCollider> ().radius = 1;
-		player.AddComponent<FirstPersonMotor> ();
+		player.AddComponent<FirstPersonMotor> ().rigidbody.constraints = RigidbodyConstraints.FreezeRotation;
 		player.AddComponent<Player> ();
 		player.AddComponent<MouseRotation> ();
 		MouseRotation look = Add<MouseRotation> ("Main Camera", "MainCamera", player.transform);

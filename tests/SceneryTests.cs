@@ -29,8 +29,9 @@ public class SceneryTests : GameTest
 		wall.dust = Prefab("Dust");
 		wall.transform.position = new Vector3(0, 0, 10);
 		Frame();
+		ram.rigidbody.useGravity = false;
 		ram.StartSequence();
-		Assert.Equal(RigidbodyConstraints.None, ram.rigidbody.constraints);
+		Assert.True(ram.rigidbody.useGravity);
 		wall.SendMessage("OnTriggerEnter", ram.gameObject.AddComponent<Collider>());
 		Frame();
 		Assert.True(wall == null && GameObject.Find("Dust") && GameObject.Find("Shattered Wall").transform.position.z == 10);

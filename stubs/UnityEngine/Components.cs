@@ -153,9 +153,7 @@ namespace UnityEngine
 			this.height = height;
 			pixels = new Color[width * height];
 		}
-		int At (int x, int y) { return Math.Clamp (y, 0, height - 1) * width + Math.Clamp (x, 0, width - 1); }
-		public Color GetPixel (int x, int y) { return pixels[At (x, y)]; }
-		public void SetPixel (int x, int y, Color color) { pixels[At (x, y)] = color; }
+		public Color GetPixel (int x, int y) { return pixels[Math.Clamp (y, 0, height - 1) * width + Math.Clamp (x, 0, width - 1)]; }
 	}
 
 	public enum HideFlags { None, HideAndDontSave = 13 }
@@ -206,13 +204,13 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1, pitch = 1, delay;
+		public float volume = 1, pitch = 1;
 		public bool loop, isPlaying;
 		// The last clip played, by Play, PlayOneShot or PlayClipAtPoint
 		public AudioClip lastPlayed;
 		public static AudioClip lastPlayedAtPoint;
-		public void Play () { isPlaying = true; delay = 0; lastPlayed = clip; }
-		public void PlayDelayed (float delay) { Play (); this.delay = delay; }
+		public void Play () { isPlaying = true; lastPlayed = clip; }
+		public void PlayDelayed (float delay) { Play (); }
 		public void Stop () { isPlaying = false; }
 		public void PlayOneShot (AudioClip clip, float volumeScale = 1) { lastPlayed = clip; }
 		public static void PlayClipAtPoint (AudioClip clip, Vector3 position, float volume = 1) { lastPlayedAtPoint = clip; }

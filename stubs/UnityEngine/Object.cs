@@ -163,7 +163,6 @@ namespace UnityEngine
 		public Collider collider { get { return gameObject.collider; } }
 		public Light light { get { return gameObject.light; } }
 		public ParticleSystem particleSystem { get { return gameObject.particleSystem; } }
-		public ParticleEmitter particleEmitter { get { return gameObject.particleEmitter; } }
 		public AudioSource audio { get { return GetComponent<AudioSource> (); } }
 		public Animation animation { get { return GetComponent<Animation> (); } }
 		public void SendMessage (string methodName, object value = null) { gameObject.SendMessage (methodName, value); }
