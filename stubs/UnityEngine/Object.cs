@@ -43,7 +43,7 @@ namespace UnityEngine
 			copy.SetActive (true);
 			copy.transform.position = position;
 			copy.transform.rotation = rotation;
-			Engine.AwakeAll ();
+			Engine.Awake (map.Values.OfType<MonoBehaviour> ());
 			return (Object)map[original];
 		}
 
