@@ -97,11 +97,12 @@ namespace UnityEngine
 		public Material () { }
 		public Material (Material source) { name = source.name; color = source.color; mainTexture = source.mainTexture; properties = new Dictionary<string, object> (source.properties); }
 		public void SetColor (string propertyName, Color value) { properties[propertyName] = value; }
-		public Color GetColor (string propertyName) { return properties.TryGetValue (propertyName, out object v) ? (Color)v : default (Color); }
+		public Color GetColor (string propertyName) { return Get<Color> (propertyName); }
 		public void SetTexture (string propertyName, Texture value) { properties[propertyName] = value; }
-		public Texture GetTexture (string propertyName) { return properties.TryGetValue (propertyName, out object v) ? (Texture)v : null; }
+		public Texture GetTexture (string propertyName) { return Get<Texture> (propertyName); }
 		public void SetTextureOffset (string propertyName, Vector2 offset) { properties[propertyName + "_Offset"] = offset; }
-		public Vector2 GetTextureOffset (string propertyName) { return properties.TryGetValue (propertyName + "_Offset", out object v) ? (Vector2)v : Vector2.zero; }
+		public Vector2 GetTextureOffset (string propertyName) { return Get<Vector2> (propertyName + "_Offset"); }
+		T Get<T> (string key) { return properties.TryGetValue (key, out object v) ? (T)v : default (T); }
 	}
 
 	public class Renderer : Component
