@@ -52,8 +52,6 @@ public class MachineryTests : GameTest
 		Assert.Equal(0, crane.spawn.childCount);
 		crane.UnlockCrane();
 		crane.Drop();
-		Frame(300);
-		crane.Drop();
 		Frame();
 		Object.Destroy(crane.spawn.GetChild(0).gameObject);
 		Frame(2);

@@ -200,13 +200,13 @@ public class SceneryTests : GameTest
 	public void FlyThroughReportsBrokenPaths()
 	{
 		var log = Log();
-		foreach(Transform[] points in new[] { null, new Transform[0], new Transform[] { null } })
+		foreach(Transform[] points in new[] { null, new Transform[0], new Transform[] { null }, new[] { Point(0, 0) } })
 		{
 			FlyThroughCamera fly = Add<FlyThroughCamera>("Fly Camera");
 			if(points != null)
 				fly.paths.Add(new FlyThroughTargets { pathPoints = points });
 			Frame();
 		}
-		Assert.Matches("no paths(.|\n)*any transforms(.|\n)*a null transform", log.ToString());
+		Assert.Matches("(?s)(?!.*Exception)no paths.*any transforms.*null transform.*focus", log.ToString());
 	}
 }

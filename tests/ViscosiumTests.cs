@@ -15,7 +15,7 @@ public class ViscosiumTests : GameTest
 		solid.hotColor = Color.red;
 		solid.SendMessage("OnParticleCollision", Make("Fire", "Fire"));
 		Assert.True(solid.renderer.material.color.g < 1);
-		solid.rigidbody.velocity = new Vector3(3, 0, 0);
+		solid.rigidbody.velocity = new Vector3(-3, 0, 0);
 		Frame(10);
 		Assert.Equal(Color.grey + Color.grey / 3, solid.dustParticles[0].particleSystem.startColor);
 		Assert.True(solid.audio.volume > 0 && solid.dustParticles[1].particleSystem.enableEmission);

@@ -107,7 +107,7 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public bool enabled = true, castShadows = true;
+		public bool castShadows = true;
 		public Material[] materials = { new Material () };
 		public Material material { get { return materials[0]; } set { materials[0] = value; } }
 		public Material sharedMaterial { get { return materials[0]; } set { materials[0] = value; } }
@@ -157,7 +157,7 @@ namespace UnityEngine
 		public Color GetPixel (int x, int y) { return pixels[Math.Clamp (y, 0, height - 1) * width + Math.Clamp (x, 0, width - 1)]; }
 	}
 
-	public enum HideFlags { None, HideAndDontSave = 13 }
+	public enum HideFlags { HideAndDontSave = 13 }
 
 	public class RenderTexture : Texture
 	{

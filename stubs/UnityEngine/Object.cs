@@ -242,6 +242,6 @@ namespace UnityEngine
 
 		public void Rotate (Vector3 eulers) { localRotation = localRotation * Quaternion.Euler (eulers); }
 		public void Rotate (float x, float y, float z) { Rotate (new Vector3 (x, y, z)); }
-		public void LookAt (Transform target) { rotation = Quaternion.LookRotation (target.position - position, Vector3.up); }
+		public void LookAt (Transform target) { if (target != null) rotation = Quaternion.LookRotation (target.position - position, Vector3.up); }
 	}
 }

@@ -152,7 +152,7 @@ public class SolidViscosium : MonoBehaviour {
 	void DetectMovement(){
 		
 		if(grounded){
-			if(rigidbody.velocity.x >= 0.1f || rigidbody.velocity.z >= 0.1f){
+			if(Mathf.Abs(rigidbody.velocity.x) >= 0.1f || Mathf.Abs(rigidbody.velocity.z) >= 0.1f){
 				dustParticles[1].particleSystem.enableEmission = true;
 			}else {
 				dustParticles[1].particleSystem.enableEmission = false;

@@ -109,7 +109,7 @@ public class Crane : MonoBehaviour {
 			ExecuteCrane = false;
 		}
 		
-		if(vInstance == null && ExecuteCrane && dropped && spawnedChild) //Cancel
+		if(vInstance == null && ExecuteCrane && spawnedChild) //Cancel
 		{			
 			dropped = false;
 			audio.pitch = 0.35f;
