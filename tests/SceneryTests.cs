@@ -160,15 +160,15 @@ public class SceneryTests : GameTest
 	[Fact]
 	public void J34_UnseenObjectsStopAndComeBack()
 	{
-		GameObject prop = Add<StopWhenUnseen>("Prop").gameObject;
+		Rotator prop = Add<StopWhenUnseen>("Prop").gameObject.AddComponent<Rotator>();
 		ParticleSystem smoke = Add<ParticleSystem>("Smoke");
 		smoke.gameObject.AddComponent<StopWhenUnseen>().otype = ObjectType.PARTICLE;
 		prop.SendMessage("OnBecameInvisible");
 		smoke.SendMessage("OnBecameInvisible");
-		Assert.True(!prop.activeSelf && smoke.gameObject.activeSelf && smoke.isPaused);
+		Assert.True(!prop.enabled && smoke.gameObject.activeSelf && smoke.isPaused);
 		prop.SendMessage("OnBecameVisible");
 		smoke.SendMessage("OnBecameVisible");
-		Assert.True(prop.activeSelf && smoke.isPlaying && !smoke.isPaused);
+		Assert.True(prop.enabled && smoke.isPlaying && !smoke.isPaused);
 	}
 
 	static Transform Point(float x, float z)

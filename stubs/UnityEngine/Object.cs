@@ -158,6 +158,7 @@ namespace UnityEngine
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public T GetComponent<T> () where T : Component { return gameObject.GetComponent<T> (); }
 		public T GetComponentInChildren<T> () where T : Component { return gameObject.GetComponentInChildren<T> (); }
+		public T[] GetComponents<T> () where T : Component { return gameObject.components.OfType<T> ().ToArray (); }
 		public Rigidbody rigidbody { get { return gameObject.rigidbody; } }
 		public Renderer renderer { get { return gameObject.renderer; } }
 		public Collider collider { get { return gameObject.collider; } }

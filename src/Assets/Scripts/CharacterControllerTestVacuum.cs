@@ -105,9 +105,10 @@ public class Vacuum : MonoBehaviour
 			InteractiveCloth interactiveCloth = other.transform.root.GetComponent<InteractiveCloth>();
 			interactiveCloth.externalAcceleration = (base.transform.root.position + adj  - interactiveCloth.renderer.bounds.center) * suctionPower;
 			
-			if(Vector3.Distance(interactiveCloth.renderer.bounds.center, base.transform.root.position +adj) <= 2.2f)
+			if(Vector3.Distance(interactiveCloth.renderer.bounds.center, base.transform.root.position +adj) <= 2.2f && interactiveCloth.gameObject.activeSelf)
 			{
                 Destroy(interactiveCloth.transform.root.gameObject);
+                interactiveCloth.gameObject.SetActive(false);
 				Invoke("RespawnSample", respawnDelay);
 			}
 
@@ -123,9 +124,10 @@ public class Vacuum : MonoBehaviour
                 InteractiveCloth interactiveCloth = other.transform.root.GetComponent<InteractiveCloth>();
                 interactiveCloth.externalAcceleration = (base.transform.root.position + adj - interactiveCloth.renderer.bounds.center) * suctionPower;
 
-                if (Vector3.Distance(interactiveCloth.renderer.bounds.center, base.transform.root.position + adj) <= 2.2f)
+                if (Vector3.Distance(interactiveCloth.renderer.bounds.center, base.transform.root.position + adj) <= 2.2f && interactiveCloth.gameObject.activeSelf)
                 {
                     Destroy(interactiveCloth.transform.root.gameObject);
+                    interactiveCloth.gameObject.SetActive(false);
                     Invoke("RespawnSample", respawnDelay);
                 }
             }

@@ -16,7 +16,7 @@ public class LiquidCollision : MonoBehaviour
 		{
 			if (other.gameObject.tag == "e_surface")
 			{
-				if (other.gameObject.GetComponent<EnergySurface>().state == State.LOW)
+				if (other.gameObject.GetComponent<EnergySurface>().state == State.LOW && !lv.phaseLock)
 					lv.ChangePhase ();
 				if (other.gameObject.GetComponent<EnergySurface>().state == State.HIGH)
 					lv.phaseLock = true;
@@ -30,7 +30,7 @@ public class LiquidCollision : MonoBehaviour
 		{
 			if (other.gameObject.tag == "e_surface")
 			{
-				if (other.gameObject.GetComponent<EnergySurface>().state == State.LOW)
+				if (other.gameObject.GetComponent<EnergySurface>().state == State.LOW && !lv.phaseLock)
 					lv.ChangePhase ();
 				if (other.gameObject.GetComponent<EnergySurface>().state == State.HIGH)
 					lv.phaseLock = true;

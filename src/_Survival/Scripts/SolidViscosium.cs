@@ -214,7 +214,7 @@ public class SolidViscosium : MonoBehaviour {
 	
 		if(other.gameObject.tag == "e_surface") {
 			
-			if(other.gameObject.GetComponent<EnergySurface>().state == State.HIGH) {
+			if(other.gameObject.GetComponent<EnergySurface>().state == State.HIGH && !phaseLock) {
 				ChangePhase();
 			}
 			

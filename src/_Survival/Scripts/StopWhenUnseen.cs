@@ -8,7 +8,8 @@ public class StopWhenUnseen : MonoBehaviour {
 		switch(otype){
 			
 			case ObjectType.GAMEOBJECT:
-				gameObject.SetActive(true);
+				foreach(MonoBehaviour b in GetComponents<MonoBehaviour>())
+					b.enabled = true;
 				break;
 			case ObjectType.PARTICLE:
 				Debug.Log("Visible!");
@@ -24,7 +25,10 @@ public class StopWhenUnseen : MonoBehaviour {
 		switch(otype){
 			
 			case ObjectType.GAMEOBJECT:
-				gameObject.SetActive(false);
+				//stops its scripts but stays active, else its renderer is never seen again
+				foreach(MonoBehaviour b in GetComponents<MonoBehaviour>())
+					if(b != this)
+						b.enabled = false;
 				break;
 			case ObjectType.PARTICLE:
 				particleSystem.Pause();
