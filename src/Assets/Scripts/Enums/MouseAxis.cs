@@ -5,8 +5,3 @@ public enum MouseAxis
 	X,
 	Y
 }
-public enum ObjectType
-{
-    GAMEOBJECT,
-    PARTICLE
-}

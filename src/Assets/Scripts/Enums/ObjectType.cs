@@ -1,0 +1,5 @@
+public enum ObjectType
+{
+    GAMEOBJECT,
+    PARTICLE
+}
