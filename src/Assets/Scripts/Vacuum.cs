@@ -103,9 +103,9 @@ public class Vacuum : MonoBehaviour
 		if(other != null && activated && other.gameObject.tag == "v_liquid")
 		{
 			InteractiveCloth interactiveCloth = other.transform.root.GetComponent<InteractiveCloth>();
-			interactiveCloth.externalAcceleration = (base.transform.root.position + adj  - interactiveCloth.renderer.bounds.center) * suctionPower;
+			interactiveCloth.externalAcceleration = (transform.root.position + adj  - interactiveCloth.renderer.bounds.center) * suctionPower;
 			
-			if(Vector3.Distance(interactiveCloth.renderer.bounds.center, base.transform.root.position +adj) <= 2.2f && interactiveCloth.gameObject.activeSelf)
+			if(Vector3.Distance(interactiveCloth.renderer.bounds.center, transform.root.position +adj) <= 2.2f && interactiveCloth.gameObject.activeSelf)
 			{
                 Destroy(interactiveCloth.transform.root.gameObject);
                 interactiveCloth.gameObject.SetActive(false);
@@ -122,9 +122,9 @@ public class Vacuum : MonoBehaviour
             if (other.gameObject.tag == "OUTTER_LIQUID_COL")
             {
                 InteractiveCloth interactiveCloth = other.transform.root.GetComponent<InteractiveCloth>();
-                interactiveCloth.externalAcceleration = (base.transform.root.position + adj - interactiveCloth.renderer.bounds.center) * suctionPower;
+                interactiveCloth.externalAcceleration = (transform.root.position + adj - interactiveCloth.renderer.bounds.center) * suctionPower;
 
-                if (Vector3.Distance(interactiveCloth.renderer.bounds.center, base.transform.root.position + adj) <= 2.2f && interactiveCloth.gameObject.activeSelf)
+                if (Vector3.Distance(interactiveCloth.renderer.bounds.center, transform.root.position + adj) <= 2.2f && interactiveCloth.gameObject.activeSelf)
                 {
                     Destroy(interactiveCloth.transform.root.gameObject);
                     interactiveCloth.gameObject.SetActive(false);

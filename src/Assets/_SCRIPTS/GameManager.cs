@@ -75,9 +75,9 @@ public class GameManager : MonoBehaviour
 				GameObject[] sol = GameObject.FindGameObjectsWithTag ("v_liquid");
 				foreach (GameObject sc in sol)
 				{
-					((Cloth)sc.GetComponent<InteractiveCloth>()).enabled = true;
-					((Cloth)sc.GetComponent<InteractiveCloth>()).randomAcceleration = Vector3.one;
-					((Cloth)sc.GetComponent<InteractiveCloth>()).randomAcceleration = Vector3.zero;
+					sc.GetComponent<InteractiveCloth>().enabled = true;
+					sc.GetComponent<InteractiveCloth>().randomAcceleration = Vector3.one;
+					sc.GetComponent<InteractiveCloth>().randomAcceleration = Vector3.zero;
 				}
 				pauseLock = false;
 				Screen.showCursor = false;
@@ -96,7 +96,7 @@ public class GameManager : MonoBehaviour
 				GameObject[] sol = GameObject.FindGameObjectsWithTag ("v_liquid");
 				foreach (GameObject sc in sol)
 				{
-					((Cloth)sc.GetComponent<InteractiveCloth>()).enabled = false;
+					sc.GetComponent<InteractiveCloth>().enabled = false;
 				}
 				pauseLock = true;
 				pauseMenu.SetActive (true);

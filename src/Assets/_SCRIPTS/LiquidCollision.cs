@@ -7,7 +7,7 @@ public class LiquidCollision : MonoBehaviour
 	
 	private void Start () 
 	{
-		lv = base.transform.root.GetComponent<LiquidViscosium>();
+		lv = transform.root.GetComponent<LiquidViscosium>();
 	}
 	
 	private void OnTriggerEnter (Collider other)

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Security.AccessControl;
 
 /// <summary>
 /// General player system.
