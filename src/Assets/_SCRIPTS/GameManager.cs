@@ -72,12 +72,12 @@ public class GameManager : MonoBehaviour
 			if (Time.timeScale != 1.0f)
 			{
 				Time.timeScale = 1.0f;
-				GameObject[] sol = GameObject.FindGameObjectsWithTag ("v_liquid");
-				foreach (GameObject sc in sol)
+				GameObject[] liquids = GameObject.FindGameObjectsWithTag ("v_liquid");
+				foreach (GameObject liquid in liquids)
 				{
-					sc.GetComponent<InteractiveCloth>().enabled = true;
-					sc.GetComponent<InteractiveCloth>().randomAcceleration = Vector3.one;
-					sc.GetComponent<InteractiveCloth>().randomAcceleration = Vector3.zero;
+					liquid.GetComponent<InteractiveCloth>().enabled = true;
+					liquid.GetComponent<InteractiveCloth>().randomAcceleration = Vector3.one;
+					liquid.GetComponent<InteractiveCloth>().randomAcceleration = Vector3.zero;
 				}
 				pauseLock = false;
 				Screen.showCursor = false;
@@ -93,10 +93,10 @@ public class GameManager : MonoBehaviour
 		{
 			if (!pauseLock)
 			{
-				GameObject[] sol = GameObject.FindGameObjectsWithTag ("v_liquid");
-				foreach (GameObject sc in sol)
+				GameObject[] liquids = GameObject.FindGameObjectsWithTag ("v_liquid");
+				foreach (GameObject liquid in liquids)
 				{
-					sc.GetComponent<InteractiveCloth>().enabled = false;
+					liquid.GetComponent<InteractiveCloth>().enabled = false;
 				}
 				pauseLock = true;
 				pauseMenu.SetActive (true);
